@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ThesDestroy : MonoBehaviour {
+
+		//オブジェクトを削除
+		void ThisObjDestroy () {
+				Destroy(this.gameObject);
+		}
+}
