@@ -254,4 +254,89 @@ public class RoomTests : GameTest
 		Assert.Equal("number_a0", Sprite(R.Views[0], "Door/vi0NumberA").spriteName);
 		ExitToResults(8);
 	}
+
+	void LoadStage10(string stages = null, string gallery = null)
+	{
+		Boot(stages, gallery);
+		foreach (string name in new[] { "vi1RedEye", "Vi3ZoomAnubis", "Vi3ZoomRedEye", "Vi3ZoomGreenEye", "DarkBg", "Vi3ItemGreenEye2", "Vi0ItemCandy",
+			"vi0TreBoxAna3", "vi0Plare", "ZoomItemPlate6", "vi3GreenEyeL", "vi3GreenEyeR", "vi3RedEyeL", "vi3RedEyeR" })
+			Prefab("StageObj/st10/" + name);
+		LoadRoom("Stage10", typeof(Stage10Controller), 5, r => {
+			Node(r.Views[0], "Vi0ItemGreenEye1");
+			Node(r.Views[1], "vi1Sphinx1");
+			GameObject sphinx = Node(r.Views[1], "vi1Sphinx2");
+			Node(sphinx, "vi1GreenEyeL", false);
+			Node(sphinx, "vi1GreenEyeR", false);
+			Node(r.Views[3], "Door");
+			Set(r.Stage, "govi0TreBox2", Node(r.Views[0], "vi0TreBox2"), "govi1Sphinx2", sphinx, "uiaStage10Atlas", sphinx.AddComponent<UIAtlas>());
+		});
+	}
+
+	/// <summary>Both green gems found: one in View0, one in View3 once the red eye is taken out.</summary>
+	void FindGreenGems()
+	{
+		Tap("StItemGet", "Item3");
+		Tap("vi3AnubisTouch", "vi3StandL");
+		Tap("vi3AnubisZoomTouch", "Vi3ZoomRedEye");
+		Assert.NotNull(Child(R.Views[3], "Vi3ItemGreenEye2(Clone)"));
+		Tap("BaseZoomEnd");
+		Tap("StItemGet", "Item4");
+		Tap("BaseZoomEnd");
+	}
+
+	[Theory]
+	[InlineData("Normal", false, "Normal")]
+	[InlineData("Bad", false, "Bad")]
+	[InlineData("Bad", true, "Happy")]
+	public void Stage10_sphinx_door_leads_to_the_ending_the_exit_and_the_candy_choose(string exit, bool candy, string ending)
+	{
+		LoadStage10(gallery: "110111");
+		if (candy)
+		{
+			Tap("vi0TreBox1Touch");
+			Run(7);
+			Tap("StItemGet", "Item5");
+			Assert.True(Item(R, "Item5").boGetFlg);
+		}
+		FindGreenGems();
+		Tap("StFooterViewChangeClick", "Right");
+		Select(R, "Item3");
+		Tap("vi1SphinxTouch", "vi1GreenEyeL");
+		Select(R, "Item4");
+		Tap("vi1SphinxTouch", "vi1GreenEyeR");
+		Run(4.5f);
+		Assert.Equal(365, Child(R.Views[1], "vi1Sphinx2").transform.localPosition.y);
+		Tap("ExitDoorClick", exit);
+		Engine.Frame();
+		Assert.Equal('1', Data.ReturnGameOnlyData("StageData", 9));
+		Assert.True(Data.GameOneClear);
+		Assert.Equal(ending, Data.stEndType);
+		Assert.Equal("SceneEnding", Application.loadedLevelName);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Theory]
+	[InlineData("1111111111", true)]
+	[InlineData("1111111110", false)]
+	public void Stage10_plate_is_offered_after_a_first_clear_and_saved_when_taken(string stages, bool offered)
+	{
+		LoadStage10(stages);
+		FindGreenGems();
+		foreach ((string side, string gem) in new[] { ("vi3StandL", "Item3"), ("vi3StandR", "Item4") })
+		{
+			Tap("vi3AnubisTouch", side);
+			Select(R, gem);
+			Tap("vi3AnubisZoomTouch", "Vi3ZoomGreenEye");
+			Tap("BaseZoomEnd");
+		}
+		Run(1);
+		Tap("StFooterViewChangeClick", "Right");
+		Tap("StFooterViewChangeClick", "Left");
+		Assert.NotNull(Child(R.Views[0], "vi0TreBoxAna3(Clone)"));
+		Assert.Equal(offered, Child(R.Views[0], "vi0Plare(Clone)") != null);
+		if (!offered) return;
+		Tap("GetPlate", number: 6);
+		Assert.Equal('1', Data.ReturnGameOnlyData("GalleryData", 5));
+		Assert.Null(Child(R.Views[0], "vi0Plare(Clone)"));
+	}
 }
