@@ -31,10 +31,9 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			Object copy = Engine.Copy(original);
-			Transform t = copy is GameObject g ? g.transform : ((Component)copy).transform;
-			t.localPosition = position;
-			t.localRotation = rotation;
+			GameObject copy = (GameObject)Engine.Copy(original);
+			copy.transform.localPosition = position;
+			copy.transform.localRotation = rotation;
 			return copy;
 		}
 
