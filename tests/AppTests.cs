@@ -114,25 +114,17 @@ public class AppTests : GameTest
 		Assert.All(se.Concat(Get<AudioSource[]>(Audio, "VoiceSource")), s => Assert.Null(s.clip));
 	}
 
-	static void Press(string function, string str = "", int number = 0, bool arr = false, bool app = false, bool always = false)
-	{
-		GameObject button = Obj("Button");
-		Set(button.AddComponent<GameButtonManager>(), "functionName", function, "strArgument", str, "intArgument", number,
-			"arrFlg", arr, "UseBtnActBtnActController", app, "DoNotUseflags", always);
-		button.SendMessage("OnClick");
-	}
-
 	[Fact]
 	public void Taps_reach_the_asked_object_in_each_argument_form()
 	{
 		Boot();
 		Recorder game = Obj("Room", tag: "GameManager").AddComponent<Recorder>();
 		Recorder app = App.AddComponent<Recorder>();
-		Press("Arr", "key", 3, arr: true);
-		Press("Num", number: 7);
-		Press("Str", "s");
-		Press("None");
-		Press("None", app: true);
+		Tap("Arr", "key", 3, arr: true);
+		Tap("Num", number: 7);
+		Tap("Str", "s");
+		Tap("None");
+		Tap("None", app: true);
 		Assert.Equal(new[] { "arr 3,key", "num 7", "str s", "none" }, game.Calls);
 		Assert.Equal(new[] { "none" }, app.Calls);
 	}
@@ -142,10 +134,10 @@ public class AppTests : GameTest
 	{
 		Boot();
 		Recorder game = Obj("Room", tag: "GameManager").AddComponent<Recorder>();
-		Press("");
+		Tap("");
 		AppMainManager.MsGameButtonFlg(false);
-		Press("None");
-		Press("Num", number: 1, always: true);
+		Tap("None");
+		Tap("Num", number: 1, always: true);
 		Assert.Equal(new[] { "num 1" }, game.Calls);
 		Assert.Empty(Engine.Errors);
 	}

@@ -126,13 +126,11 @@ public abstract class GameTest : IDisposable
 	// ------------------------------------------------------------------ taps and frames
 
 	/// <summary>A tap on a GameButtonManager, to the GameManager object (or the AppManager), then a frame.</summary>
-	protected static void Tap(string function, string str = "", int number = 0, bool app = false)
+	protected static void Tap(string function, string str = "", int number = 0, bool app = false, bool arr = false, bool always = false)
 	{
 		GameObject button = Obj("Button");
-		GameButtonManager b = Set(button.AddComponent<GameButtonManager>(), "UseBtnActBtnActController", app);
-		b.functionName = function;
-		b.strArgument = str;
-		b.intArgument = number;
+		Set(button.AddComponent<GameButtonManager>(), "functionName", function, "strArgument", str, "intArgument", number,
+			"arrFlg", arr, "UseBtnActBtnActController", app, "DoNotUseflags", always);
 		button.SendMessage("OnClick");
 		UnityEngine.Object.Destroy(button);
 		Engine.Frame();
