@@ -44,8 +44,10 @@ public class RoomShellTests : GameTest
 		Boot();
 		GameObject bar = Prefab("Prefabs/HeaderBg2", "platebar/palate1", "platebar/palate2", "platebar/palate3", "platebar/palate4", "platebar/palate5", "platebar/palate6");
 		Child(bar, "platebar").SetActive(false);
+		Child(bar, "platebar/palate6").SetActive(false);
 		LoadRoom("Room", null, 0);
 		Tap("BassGetPlate", number: 2);
+		Tap("BassGetPlate", number: 5);
 		Assert.Equal('1', Data.ReturnGameOnlyData("GalleryData", 2));
 
 		Tap("MenuButtonClick", number: 1);
@@ -55,6 +57,7 @@ public class RoomShellTests : GameTest
 		Assert.True(plates.activeSelf);
 		Assert.True(Child(plates, "palate3").activeSelf);
 		Assert.False(Child(plates, "palate1").activeSelf);
+		Assert.True(Child(plates, "palate6").activeSelf);
 
 		Tap("MenuButtonClick", number: 2);
 		Assert.True(R.MenuBar.activeSelf);

@@ -287,9 +287,7 @@ public class GameManager : SettingManager {
 
 				shopItemsArray = GCgamedatamanager.ReturnGameData("GalleryData");
 
-				// The loop stops before the last character, e.g. a 6-character string updates
-				// palate1 to palate5.
-				for ( int j = shopItemsArray.Length, i = 1; i < j; i++ ) {
+				for ( int j = shopItemsArray.Length, i = 1; i <= j; i++ ) {
 						if ( shopItemsArray[i-1] == '1' ){
 								Platebar.transform.FindChild("palate"+i.ToString()).gameObject.SetActive(true);
 						}else{
