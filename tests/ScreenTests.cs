@@ -64,7 +64,7 @@ public class ScreenTests : GameTest
 	[Fact]
 	public void Opening_fades_its_texts_in_order_then_the_lines_and_logo_then_goes_to_the_title()
 	{
-		LoadOpening(out GameObject moji, out UISprite bubble, out UISprite face, out UIPanel charaPanel);
+		OpeningManager op = LoadOpening(out GameObject moji, out UISprite bubble, out UISprite face, out UIPanel charaPanel);
 		Assert.Equal("BGM_OP1", Bgm().name);
 		Run(38.5f);
 		string[] texts = Enumerable.Range(0, moji.transform.childCount).Select(i => moji.transform.GetChild(i).GetComponent<UISprite>().spriteName).ToArray();
@@ -72,9 +72,16 @@ public class ScreenTests : GameTest
 		Run(8);
 		Assert.Equal(1136, charaPanel.clipRange.w);
 		Assert.Equal("BGM_OP2", Bgm().name);
-		Run(10);
+		for (int i = 0; i < 1200 && Get<UIPanel>(op, "uipTitleLogo") == null; i++) Engine.Frame();
 		Assert.Equal("opread18", bubble.spriteName);
 		Assert.Equal("partner_face6", face.spriteName);
+		UIPanel logo = Get<UIPanel>(op, "uipTitleLogo");
+		float made = Time.time;
+		Engine.Frame();
+		Assert.True(logo.alpha < 0.1f);
+		for (int i = 0; i < 600 && Application.loadedLevelName == "SceneOpening"; i++) Engine.Frame();
+		Assert.Equal(1, logo.alpha, 3);
+		Assert.InRange(Time.time - made, 1.95f, 2.1f);
 		Assert.Equal("SceneTop", Application.loadedLevelName);
 		Assert.Empty(Engine.Errors);
 	}

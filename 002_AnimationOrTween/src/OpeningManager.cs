@@ -360,10 +360,7 @@ public class OpeningManager : MonoBehaviour {
 		float WaitTime =0.7f;
 		Resources.UnloadUnusedAssets();
 		yield return new WaitForSeconds(WaitTime);
-		// END runs right after the logo fade starts, so the scene loads without waiting for the
-		// 2-second fade and its own END callback.
 		CharaAnimeStart("LogoView");
-		CharaAnimeStart("END");
 	}
 	//オブジェクトを生成
 	private void LogoObjectInstanceStart(){
