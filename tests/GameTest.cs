@@ -152,9 +152,9 @@ public abstract class GameTest : IDisposable
 		text.AddComponent<UILabel>();
 		TalkingFrameManager t = host.AddComponent<TalkingFrameManager>();
 		Set(t, "csvFile", new TextAsset(csv ?? DefaultCsv), "goParentObj", talk, "goTextField", text);
-		Set(t.Zyosyu, "CharaName", "Zyosyu", "ResPath", "Chara/Zyosyu");
-		Set(t.Falao, "CharaName", "Falao", "ResPath", "Chara/Falao");
-		foreach (string name in new[] { "Chara/Zyosyu", "Chara/Falao" })
+		Set(t.Zyosyu, "CharaName", "Zyosyu");
+		Set(t.Falao, "CharaName", "Falao");
+		foreach (string name in new[] { "Prefabs/Chara/Zyosyu", "Prefabs/Chara/Falao" })
 			if (Resources.Load(name) == null) CharaPrefab(name);
 		return t;
 	}
@@ -225,7 +225,6 @@ public abstract class GameTest : IDisposable
 			r.Items = WithClips(Set(r.Manager.AddComponent<ItemManager>(), "GoHChoiceBg", Node(r.Anchor, "HChoice"), "GoFChoiceBg", Node(r.Anchor, "FChoice")));
 			r.Items.C_Item = keys.Select(k => new ItemManager.ClassItemSetting {
 				uiAtlas = atlas.AddComponent<UIAtlas>(), SpriteIconName = "icon_" + k, ItemZoomResPath = "Zoom/" + k, TextIndex = 2, IconGBMstrArgument = k }).ToArray();
-			foreach (ItemManager.ClassItemSetting item in r.Items.C_Item) item.InitVariable();
 			for (int i = 0; i < 4; i++)
 			{
 				r.Items.C_HeaderIconItem[i].GoIconObj = r.HeaderIcons[i];

@@ -29,8 +29,7 @@ public class TalkingFrameManager : MonoBehaviour
         public string TempPostion = "NoStand";
         public void CCSInstantiateObject(GameObject Pearent)
         {
-            // The prefab is loaded from ResPath alone. CharaName is not part of the path.
-            goObject = Instantiate(Resources.Load(ResPath)) as GameObject;
+            goObject = Instantiate(Resources.Load(ResPath + CharaName)) as GameObject;
             goObject.transform.parent = Pearent.transform;
             goObject.transform.localPosition = new Vector3(0, 0, 0);
             goObject.transform.localScale = new Vector3(1, 1, 1);
