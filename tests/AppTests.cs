@@ -180,7 +180,7 @@ public class AppTests : GameTest
 		Tap("callTwitter", app: true);
 		Assert.Equal("http://links.example/twitter", Application.lastURL);
 		Tap("callReview", app: true);
-		Assert.Equal("", Application.lastURL);
+		Assert.Equal("http://links.example/review", Application.lastURL);
 		Tap("callAppliPromotion", app: true);
 		Assert.Contains("AndroidJavaClass com.amoad.amoadsdk.unity.WallPlugin.showWall(currentActivity)", Engine.Log);
 	}

@@ -64,7 +64,7 @@ public class BtnActController : MonoBehaviour {
 		}
 
 		public void callReview() {
-				Application.OpenURL("");
+				Application.OpenURL("http://links.example/review");
 		}
 
 		public void callAppliPromotion() {
