@@ -247,7 +247,7 @@ public abstract class GameTest : IDisposable
 	/// <summary>Taps the item's icon unless it is already chosen (a second tap would zoom it).</summary>
 	protected static void Select(Room r, string key)
 	{
-		ItemManager.ClassItemSetting item = r.Items.C_Item.First(c => c.IconGBMstrArgument == key);
+		ItemManager.ClassItemSetting item = Item(r, key);
 		if (item.boChoiceFlg) return;
 		GameObject[] icons = Array.IndexOf(r.Items.C_Item, item) < ItemManager.HEADERITEM_COUNT_MAX ? r.HeaderIcons : r.FooterIcons;
 		icons[item.FrameIndex].SendMessage("OnClick");

@@ -95,7 +95,7 @@ public class RoomTests : GameTest
 		LoadRoom("Stage04", typeof(Stage04), 4, r => {
 			Node(r.Views[1], "aube1").AddComponent<GameButtonManager>();
 			Node(r.Views[3], "aube1/img");
-			r.Views[3].transform.FindChild("aube1").gameObject.AddComponent<GameButtonManager>();
+			Child(r.Views[3], "aube1").AddComponent<GameButtonManager>();
 			Node(r.Views[1], "bg_Item1");
 			Node(r.Views[3], "bg_Item2");
 			Node(r.Views[3], "bg_Mizu");
