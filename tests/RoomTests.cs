@@ -267,6 +267,7 @@ public class RoomTests : GameTest
 			GameObject sphinx = Node(r.Views[1], "vi1Sphinx2");
 			Node(sphinx, "vi1GreenEyeL", false);
 			Node(sphinx, "vi1GreenEyeR", false);
+			Node(sphinx, "vi1Sphinx3");
 			Node(r.Views[3], "Door");
 			Set(r.Stage, "govi0TreBox2", Node(r.Views[0], "vi0TreBox2"), "govi1Sphinx2", sphinx, "uiaStage10Atlas", sphinx.AddComponent<UIAtlas>());
 		});
@@ -312,6 +313,24 @@ public class RoomTests : GameTest
 		Assert.True(Data.GameOneClear);
 		Assert.Equal(ending, Data.stEndType);
 		Assert.Equal("SceneEnding", Application.loadedLevelName);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void Stage10_a_second_red_eye_opens_the_View3_door()
+	{
+		LoadStage10();
+		Select(R, "Tool3");
+		Tap("vi1SphinxTouch", "vi1Sphinx3");
+		Tap("vi1SphinxTouch", "vi1RedEye");
+		Tap("BaseZoomEnd");
+		Tap("StFooterViewChangeClick", "Left");
+		Tap("vi3AnubisTouch", "vi3StandR");
+		Select(R, "Item1");
+		Tap("vi3AnubisZoomTouch", "Vi3ZoomRedEye");
+		Run(4.5f);
+		Assert.Equal(430, Child(R.Views[3], "Door").transform.localPosition.y);
+		Assert.True(R.Game.EscapeFlg);
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -163,7 +163,7 @@ public class Stage10Controller : ClassSetting
 				
 			case "View3Door":
 				//判定ON
-				goPanelObj.transform.FindChild("View3/").GetComponent<BoxCollider>().enabled = true;
+				goPanelObj.transform.FindChild("View3").GetComponent<BoxCollider>().enabled = true;
 				GameObject JsVi3DoorAnime = goPanelObj.transform.FindChild("View3/Door").gameObject;
 				args.Add("Time", 3);
 				args.Add("y", 430);

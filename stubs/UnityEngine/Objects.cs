@@ -151,7 +151,6 @@ namespace UnityEngine
 			Transform t = this;
 			foreach (string part in path.Split('/'))
 			{
-				if (part.Length == 0) continue;
 				t = t.children.FirstOrDefault(c => !c.destroyed && c.name == part);
 				if (t == null) return null;
 			}
