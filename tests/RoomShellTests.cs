@@ -80,6 +80,8 @@ public class RoomShellTests : GameTest
 		foreach (string key in new[] { "Item2", "Item3", "Item4" }) Assert.True(R.Items.baseItemGet(key));
 		Tap("BaseZoomEnd");
 		Assert.False(R.Items.baseItemGet("Item5"));
+		R.Items.baseIconItemDelete("Item5");
+		Assert.True(slot0.activeSelf);
 
 		R.FooterIcons[1].SendMessage("OnClick");
 		Engine.Frame();

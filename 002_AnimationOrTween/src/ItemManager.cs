@@ -244,6 +244,10 @@ public class ItemManager : MonoBehaviour {
         {
             C_FooterIconItem[i].InitGetComponent();
         }
+        for (int i = 0; i < C_Item.Length; i++)
+        {
+            C_Item[i].InitVariable();
+        }
         //ヘッダーアイテムを初回追加
         HeaderIconObjSet(0, 0);
         HeaderIconObjSet(1, 1);
