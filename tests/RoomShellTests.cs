@@ -106,6 +106,7 @@ public class RoomShellTests : GameTest
 		LoadRoom("Room", null, 0);
 		foreach (string name in new[] { "A", "B", "C" }) Prefab("Zoom/" + name);
 		UISprite backdrop = R.ZoomBg.GetComponent<UISprite>();
+		backdrop.depth = 15;
 		R.Zoomer.BaseZoomStart("Zoom/A", 10);
 		GameObject a = Child(R.Zoom, "A(Clone)");
 		Assert.Equal((10, 11), (backdrop.depth, a.GetComponent<UISprite>().depth));
@@ -124,10 +125,16 @@ public class RoomShellTests : GameTest
 
 		R.Zoomer.BaseZoomStart("Zoom/B", 30);
 		Tap("BaseZoomALLEnd");
-		Assert.Equal(0, backdrop.depth);
+		Assert.Equal(15, backdrop.depth);
 		Assert.False(R.ZoomBg.activeSelf);
 		Assert.Equal(0, R.Zoom.transform.childCount);
 		Assert.Equal("StFooterViewChangeClick", R.Left.GetComponent<GameButtonManager>().functionName);
+
+		R.Zoomer.BaseZoomStart("Zoom/A", 20);
+		R.Zoomer.BaseZoomStart("Zoom/B", 10);
+		Tap("BaseZoomEnd");
+		Assert.False(R.ZoomBg.activeSelf);
+		Assert.Equal(0, R.Zoom.transform.childCount);
 	}
 
 	const string TalkCsv = "Hello@there,Zyosyu,Face02,Left,Next,-\nHi,Falao,Face01,Right,,-\nAlone,Zyosyu,Face03,NoStand,,-\nAgain,Zyosyu,Face02,Right,,-\n";

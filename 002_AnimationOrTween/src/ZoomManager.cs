@@ -40,9 +40,9 @@ public class ZoomManager : MonoBehaviour {
 	/// <param name="LeaveFlg">前のオブジェを表示したままにするか</param>
 	private void ZoomIn(string ResPath , int depth , bool LeaveFlg) {
 		if(ZoomCount != 0) {
-			// At the same depth as the current backdrop, the new object replaces the top one
-			// instead of stacking on it.
-			if(depth == uisZmBg.depth) ResourecesZmObjDelete();
+			// At the same or a lower depth than the current backdrop, the new object replaces the
+			// top one instead of stacking on it.
+			if(depth <= uisZmBg.depth) ResourecesZmObjDelete();
 			else if(depth > uisZmBg.depth && !LeaveFlg) LiZmObj.Last().SetActive(false);
 		}
 		if(!goZmBg.activeSelf) goZmBg.SetActive(true);
@@ -73,9 +73,8 @@ public class ZoomManager : MonoBehaviour {
 	/// <summary>ズームアウト＆OFF</summary>
 	private void ZoomOut() {
 		if(ZoomCount != 0) {
-			// Restores the largest saved depth, then drops the last entry. This assumes depths
-			// were pushed in rising order, which the depth check in ZoomIn keeps.
-			uisZmBg.depth = LiZmDepth.Max();
+			// Restores the depth saved when this level opened, then drops it.
+			uisZmBg.depth = LiZmDepth.Last();
 			LiZmDepth.RemoveAt(LiZmDepth.Count - 1);
 			ResourecesZmObjDelete();
 			ZoomCount --;
@@ -135,8 +134,8 @@ public class ZoomManager : MonoBehaviour {
 		GCtalkingframemanager.EndTalking();
 
 		if(LiZmDepth.Count != 0) {
-			// The smallest saved depth is the backdrop's depth from before any zoom.
-			uisZmBg.depth = LiZmDepth.Min();
+			// The first saved depth is the backdrop's depth from before any zoom.
+			uisZmBg.depth = LiZmDepth.First();
 			LiZmDepth.Clear();
 		}
 		
