@@ -186,7 +186,10 @@ public class RoomShellTests : GameTest
 		Assert.True(Sprite(frame, "Zyosyu(Clone)/Chara").enabled);
 		talk.StartTalking(2);
 		Assert.True(Child(frame, "10_window").activeSelf);
+		Assert.False(Child(frame, "10_windowALLBoCor").activeSelf);
 		Assert.False(Sprite(frame, "Zyosyu(Clone)/Chara").enabled);
+		talk.StartTalking(3);
+		Assert.False(Child(frame, "10_window").activeSelf);
 	}
 
 	[Fact]

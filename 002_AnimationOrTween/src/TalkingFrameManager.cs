@@ -110,9 +110,11 @@ public class TalkingFrameManager : MonoBehaviour
         if ("NoStand" == stLoadText[TextIndex, 3])
         {
             goParentObj.transform.FindChild("10_window").gameObject.SetActive(true);
+            goParentObj.transform.FindChild("10_windowALLBoCor").gameObject.SetActive(false);
         }
         else {
             goParentObj.transform.FindChild("10_windowALLBoCor").gameObject.SetActive(true);
+            goParentObj.transform.FindChild("10_window").gameObject.SetActive(false);
         }
         TempTextIndex = TextIndex;
         // The two name checks are independent. If a name matches neither character, only the
