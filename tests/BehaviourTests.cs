@@ -105,10 +105,13 @@ public class BehaviourTests : GameTest
 		Assert.Equal("100:number5 90:number0 80:number3", Shown());
 		Assert.Equal(0, digits[5].color.g);
 		score.dispDynamicNumber(12);
-		Assert.Equal("100:number2 90:number1 80:number3", Shown());
+		Engine.Frame();
+		Assert.Equal("100:number2 90:number1", Shown());
 		score.dynamicNumberAllDestroy("Number");
 		Engine.Frame();
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Number"));
+		score.dispDynamicNumber(7);
+		Assert.Equal("100:number7", Shown());
 	}
 
 	[Fact]

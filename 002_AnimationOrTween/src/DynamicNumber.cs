@@ -55,8 +55,7 @@ public class DynamicNumber : MonoBehaviour {
             //色もあわせといて
             numberMaterial.color = this.numberColor;
 
-            // Digit objects are made once per position and reused; a shorter score leaves
-            // higher-digit objects showing.
+            // Digit objects are made once per position and reused.
             GameObject pre = (GameObject)numberTable [i.ToString ()];
 	
 
@@ -67,7 +66,7 @@ public class DynamicNumber : MonoBehaviour {
 	         //    桁数が大きくなるにつれて、配置させるx座標を左にずらしていく
 		            float pointX = this.numberPosition.x-(numberScale.x*10)*i;
 	                pre =  Instantiate(pre_number, new Vector3(pointX, this.numberPosition.y, this.numberPosition.z), Quaternion.Euler(this.numberQuaternion)) as GameObject;
-	                this.numberTable.Add (i.ToString(),pre);
+	                this.numberTable[i.ToString()] = pre;
 		}
 
 //          画像を反映させます。
@@ -75,6 +74,10 @@ public class DynamicNumber : MonoBehaviour {
             pre.transform.localScale = this.numberScale;
             pre.tag = this.numberTag;
 
+        }
+        for(int i = numberLength; numberTable.ContainsKey(i.ToString()); i++){
+            Destroy((GameObject)numberTable[i.ToString()]);
+            numberTable.Remove(i.ToString());
         }
     }
 
