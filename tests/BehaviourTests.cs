@@ -56,11 +56,12 @@ public class BehaviourTests : GameTest
 	public void Screen_fit_moves_objects_by_the_extra_size_fixes_the_UI_root_and_places_objects()
 	{
 		Screen.width = 720;
-		GameObject target = Obj("Target");
+		GameObject target = Obj("Target"), second = Obj("Second");
 		UIRoot root = null;
 		Engine.Build(() => {
 			Set(Obj("Display").AddComponent<DisplaySettingManager>(), "ChangeWidthFlg", true, "MAXWidthSize", 800, "ChangeHeightFlg", true);
 			Obj("Setting").AddComponent<DisplaySetting>().ChangeObject = new List<GameObject> { target };
+			Obj("Setting2").AddComponent<DisplaySetting>().ChangeObject = new List<GameObject> { second };
 			GameObject ui = Obj("UI Root");
 			root = ui.AddComponent<UIRoot>();
 			ui.AddComponent<NGUIUtilScalableUIRoot>();
@@ -70,6 +71,7 @@ public class BehaviourTests : GameTest
 		DisplaySetting.ChangeFlg = true;
 		Engine.Frame();
 		Assert.Equal((80f, 176f), (target.transform.localPosition.x, target.transform.localPosition.y));
+		Assert.Equal(80f, second.transform.localPosition.x);
 		Assert.False(DisplaySetting.ChangeFlg);
 		Assert.Equal((UIRoot.Scaling.FixedSize, 1009, 1, int.MaxValue), (root.scalingStyle, root.manualHeight, root.minimumHeight, root.maximumHeight));
 

@@ -60,9 +60,13 @@ public class DisplaySetting : MonoBehaviour {
 	void Update () {
 		if (ChangeFlg) {
 			MsChangeDisplay ();
-			// Cleared after the move so the offset is applied once per raise of the flag.
-			ChangeFlg = false;
 		}
+	}
+
+	// Cleared after every instance's Update has moved its objects, so the offset is applied once
+	// per raise of the flag.
+	void LateUpdate () {
+		ChangeFlg = false;
 	}
 
 	//設定したオブジェクトの座標を変更する。
