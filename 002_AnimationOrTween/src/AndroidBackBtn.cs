@@ -3,9 +3,7 @@ using UnityEngine;
 public class AndroidBackBtn: MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
-		// GetKey is true on every frame the key is held, so a held key requests the interstitial
-		// repeatedly.
-		if (Input.GetKey(KeyCode.Home) || Input.GetKey(KeyCode.Escape) || Input.GetKey(KeyCode.Menu)) {
+		if (Input.GetKeyDown(KeyCode.Home) || Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Menu)) {
 			GameObject Adfurikun= GameObject.Find("AdfurikunUtility");
 			if(null != Adfurikun){
 				Debug.Log("StartAd");

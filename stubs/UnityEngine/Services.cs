@@ -49,10 +49,10 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-		/// <summary>Host side: holds or releases a key.</summary>
-		public static void Hold(KeyCode key, bool down) { if (down) held.Add(key); else held.Remove(key); }
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
+		internal static readonly Dictionary<KeyCode, int> held = new Dictionary<KeyCode, int>();
+		/// <summary>Host side: holds or releases a key; a new hold is pressed down on the next frame.</summary>
+		public static void Hold(KeyCode key, bool down) { if (!down) held.Remove(key); else if (!held.ContainsKey(key)) held[key] = Time.frameCount + 1; }
+		public static bool GetKeyDown(KeyCode key) { return held.TryGetValue(key, out int frame) && frame == Time.frameCount; }
 	}
 
 	/// <summary>Saved strings, written to a file on each change and read back by a new run.</summary>
