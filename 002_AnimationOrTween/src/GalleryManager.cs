@@ -176,6 +176,7 @@ public class GalleryManager : MonoBehaviour {
 		private void CloseGallery(){
 				// Reset before rebuilding the menu so the next gallery starts from face 1.
 				GalleryCount = 1;
+				StopCoroutine("MabatakiAnime");
 				Destroy(goGalleryObj);
 				goGalleryObj = null;
 				ParentObj.transform.FindChild("Button").gameObject.SetActive(false);
