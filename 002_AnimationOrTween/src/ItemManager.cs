@@ -287,12 +287,16 @@ public class ItemManager : MonoBehaviour {
     //フレーム指定アイテム追加処理
     public bool baseItemGet(string ItemType)
     {
-        // The slot is reserved before the item type is checked. If the type is unknown, the method
-        // returns false but the slot stays marked as used.
+        // The slot is reserved before the item type is checked, and freed again if the type is
+        // unknown.
         int IntVariables=FooterItemGetNo();
         int ItemIndex = ConversionItemTypeIndex(ItemType);
         if (999 == IntVariables || 999 == ItemIndex)
         {
+            if (999 != IntVariables)
+            {
+                C_FooterIconItem[IntVariables].IconUseFlg = false;
+            }
             return false;
         }        
         FooterIconObjSet(IntVariables, ItemIndex);
