@@ -43,7 +43,7 @@ public class ZoomManager : MonoBehaviour {
 			// At the same or a lower depth than the current backdrop, the new object replaces the
 			// top one instead of stacking on it.
 			if(depth <= uisZmBg.depth) ResourecesZmObjDelete();
-			else if(depth > uisZmBg.depth && !LeaveFlg) LiZmObj.Last().SetActive(false);
+			else if(!LeaveFlg) LiZmObj.Last().SetActive(false);
 		}
 		if(!goZmBg.activeSelf) goZmBg.SetActive(true);
 
